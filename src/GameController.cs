@@ -221,10 +221,12 @@ public class GameController : MonoBehaviour
 
     public void ClosePromo()
     {
+        promoBox.SetActive(false);
     }
 
     public void ClosePromo2()
     {
+        promoBox2.SetActive(false);
     }
 
     public void StartCam()

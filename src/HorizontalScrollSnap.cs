@@ -104,6 +104,12 @@ public class HorizontalScrollSnap : MonoBehaviour {
                 buttonText.text = "Unlock - " + Items.instance.CoinCost(currentIndex) + " Coins";
                 buttonText.GetComponentInParent<Button>().interactable = true;
             }
+            else if (Items.instance.UpdateSelectedHero(currentIndex).unlockType == 3)
+            {
+                // Ad heroes (unlock type 3) stay pressable, so What() can ask for the video.
+                buttonText.text = "Unlock - Video";
+                buttonText.GetComponentInParent<Button>().interactable = true;
+            }
             else
             {
                 buttonText.GetComponentInParent<Button>().interactable = false;

@@ -110,11 +110,11 @@ public class Items : MonoBehaviour {
 	//check if we can unlock the hero
 	public void CheckUnlock(int score)
 	{
-		// Unlocks every hero whose unlockRequirement is at or below the score, whatever its
-		// unlockType; re-unlocking just rewrites "1".
+		// Unlocks every score hero (unlockType 1) whose unlockRequirement is at or below the score;
+		// re-unlocking just rewrites "1".
 		for(int i=0; i < heroes.Length; i++)
 		{
-			if(score >= heroes[i].unlockRequirement)
+			if(heroes[i].unlockType == 1 && score >= heroes[i].unlockRequirement)
 				UnlockHero(i);
 		}
 	}

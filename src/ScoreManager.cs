@@ -178,6 +178,7 @@ public class ScoreManager : MonoBehaviour {
 
         SetLifeScore(currentScore);
         SetHighScore(currentScore);
+        Items.instance.CheckUnlock(currentScore);
         SaveCoin();
 
         gp.HighScore(currentScore);

@@ -2,17 +2,20 @@ using UnityEngine;
 
 public static class SecurePlayerPrefs
 {
+    private static readonly IEncryption encryption = new DESEncryption();
+
     public static void SetString(string key, string value, string password)
     {
-        PlayerPrefs.SetString(key, value);
+        PlayerPrefs.SetString(key, encryption.Encrypt(value, password));
     }
 
     public static string GetString(string key, string password)
     {
-        // Returns an empty string for a missing key.
+        // Returns an empty string for a missing key or one that does not decrypt.
         if (PlayerPrefs.HasKey(key))
         {
-            string value = PlayerPrefs.GetString(key);
+            string value;
+            encryption.TryDecrypt(PlayerPrefs.GetString(key), password, out value);
 
             return value;
         }
