@@ -45,7 +45,7 @@ public class ScoreServer
         {
             TcpClient client;
             try { client = listener.AcceptTcpClient(); }
-            catch (SocketException) { return; }
+            catch (Exception) { return; } // stopped
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
