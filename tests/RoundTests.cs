@@ -16,7 +16,7 @@ public class RoundTests
             game.Run("wait 0.1");
         string side = game.Enemies().First(e => e.EndsWith(" 2.0"));
 
-        string away = side.StartsWith("up") ? "down" : "up";
+        string away = side.StartsWith("up") ? "down" : side.StartsWith("down") ? "up" : side.StartsWith("left") ? "right" : "left";
         string missed = game.Run("swipe " + away);
         Assert.Equal("0", Player.Value(missed, "Score"));
         string hit = game.Run("swipe " + side.Split(' ')[0]);
@@ -47,7 +47,18 @@ public class RoundTests
         Assert.Contains("FreeText: FREE GIFT", screen);
         Assert.Contains(" Play ", screen);
         Assert.Equal("1", SecurePlayerPrefs.GetString(ScoreManager.kHighScore, Items.KEY));
-        Assert.Equal(1, Object.FindObjectOfType<PlayerController>().GetDeathCount());
+    }
+
+    [Fact]
+    public void EnemiesReachingTogetherEndTheRoundOnce()
+    {
+        Game game = Player.Start();
+        game.Run("click Play");
+        PlayerController hero = Object.FindObjectOfType<PlayerController>();
+        hero.Die(1, Vector2.zero);
+        hero.Die(1, Vector2.zero);
+        game.Run("wait 1");
+        Assert.Equal(1, hero.GetDeathCount());
     }
 
     [Fact]
