@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The hero in the middle of the screen. An attack punches the nearest walking enemy within reach
@@ -93,10 +94,8 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     IEnumerable<MonoBehaviour> Walking()
     {
-        foreach (EnemyController e in FindObjectsOfType<EnemyController>())
-            if (e.GetComponent<Rigidbody2D>().velocity == Vector2.zero)
-                yield return e;
-        foreach (EnemyTutorial e in FindObjectsOfType<EnemyTutorial>())
+        MonoBehaviour[] enemies = FindObjectsOfType<EnemyController>();
+        foreach (MonoBehaviour e in enemies.Concat(FindObjectsOfType<EnemyTutorial>()))
             if (e.GetComponent<Rigidbody2D>().velocity == Vector2.zero)
                 yield return e;
     }

@@ -9,9 +9,7 @@ public class JoinTests
     public void PrefsHoldNoPlainCoinsOrHighScoreAndASecondStartShowsThem()
     {
         Game game = Player.Start();
-        game.Run("click Play");
-        Player.KillNext(game);
-        game.Run("wait 8");
+        Player.Round(game, kills: 1);
         game.Run("click FreeGift");
 
         string file = File.ReadAllText(PlayerPrefs.path);

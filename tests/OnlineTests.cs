@@ -12,9 +12,7 @@ public class OnlineTests
     {
         ScoreServer server = new ScoreServer(0);
         Game game = Player.Start(server: server);
-        game.Run("click Play");
-        Player.KillNext(game);
-        game.Run("wait 8");
+        Player.Round(game, kills: 1);
         game.Run("click Scores");
 
         string screen = game.Run("wait 0.5");

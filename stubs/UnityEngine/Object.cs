@@ -111,12 +111,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             T c = gameObject.GetComponent<T>();
-            foreach (Transform child in transform.children)
-            {
-                if (c != null)
-                    break;
-                c = child.GetComponentInChildren<T>();
-            }
+            for (int i = 0; c == null && i < transform.children.Count; i++)
+                c = transform.children[i].GetComponentInChildren<T>();
             return c;
         }
     }
