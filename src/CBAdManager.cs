@@ -60,8 +60,9 @@ public class CBAdManager : MonoBehaviour {
 	
 	void Awake()
 	{
-		// The first instance becomes the singleton. Later copies destroy their whole GameObject.
-		if (_instance == null){
+		// The first instance becomes the singleton, also when the instance getter found it before
+		// Awake. Later copies destroy their whole GameObject.
+		if (_instance == null || _instance == this){
 			
 			//If I am the first instance, make me the Singleton
 			_instance = this;	
@@ -108,7 +109,8 @@ public class CBAdManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(!enable){return;}
+		// No interstitial exists when ads are disabled or in the editor.
+		if(!enable || interstitial == null){return;}
 		if (adFree) {
 			elaspedTime += Time.deltaTime;
 			if (elaspedTime < adFreeDuration) {
@@ -173,6 +175,10 @@ public class CBAdManager : MonoBehaviour {
 	}
 
 	public void ShowBanner(bool show){
+		// No banner exists when ads are disabled or in the editor.
+		if (banner == null) {
+			return;
+		}
 		if (show) {
 			banner.Show();
 		} else {

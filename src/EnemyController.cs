@@ -102,6 +102,7 @@ public class EnemyController : MonoBehaviour
         gameObject.SetActive(false);
 
         elapsed = 0;
+        stayed = 0;
         move = false;
         moved = 0;
 

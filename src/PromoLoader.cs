@@ -72,6 +72,10 @@ public class PromoLoader : MonoBehaviour {
         WWW www = new WWW(imgurl);
         yield return www;
 
+        // A failed download shows no banner.
+        if (www.error != null)
+            yield break;
+
         www.LoadImageIntoTexture(texture);
         Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2());
         img.sprite = sprite;

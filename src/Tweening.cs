@@ -43,7 +43,7 @@ public class Tweening : MonoBehaviour
             {
                 if (pauseBeforeHide)
                 {
-                    StartCoroutine(HideAfter());
+                    StartCoroutine(HideAfter(tweenObject));
                 }
                 else
                     tweenObject.SetActive(false);
@@ -53,9 +53,10 @@ public class Tweening : MonoBehaviour
         // Hides a panel that has moved past x 3000, where it is off screen.
         if(tweenObject.transform.localPosition.x > 3000 && needsDisabling)
         {
+            tween = false;
             if (pauseBeforeHide)
             {
-                StartCoroutine(HideAfter());
+                StartCoroutine(HideAfter(tweenObject));
             }
             else
                 tweenObject.SetActive(false);
@@ -63,10 +64,10 @@ public class Tweening : MonoBehaviour
         }
     }
 
-    IEnumerator HideAfter()
+    IEnumerator HideAfter(GameObject obj)
     {
         yield return new WaitForSeconds(1);
-        tweenObject.SetActive(false);
+        obj.SetActive(false);
     }
 
 

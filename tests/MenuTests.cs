@@ -128,6 +128,40 @@ public class MenuTests
     }
 
     [Fact]
+    public void InterstitialShowsWhenTheAdManagerIsReadBeforeItWakes()
+    {
+        Player.Start();
+        Engine.Unload();
+        Scene.Build(false);
+        CBAdManager ads = CBAdManager.instance;
+        Engine.Load();
+        Engine.Run(1);
+        int shown = InterstitialAd.shown;
+        ads.ShowAd();
+        Assert.Equal(shown + 1, InterstitialAd.shown);
+    }
+
+    [Fact]
+    public void ATweenHidesOnlyItsOwnPanelAndStopsOnceOffScreen()
+    {
+        Player.Start();
+        Tweening tweening = new GameObject("Tweener").AddComponent<Tweening>();
+        tweening.pauseBeforeHide = true;
+        GameObject first = new GameObject("First"), second = new GameObject("Second");
+        tweening.StartTween(first, new Vector3(100, 0, 0), Vector3.zero, true);
+        Engine.Run(1);
+        tweening.StartTween(second, new Vector3(100, 0, 0), Vector3.zero, false);
+        Engine.Run(1);
+        Assert.False(first.activeSelf);
+        Assert.True(second.activeSelf);
+
+        tweening.StartTween(first, new Vector3(2900, 0, 0), new Vector3(3500, 0, 0), true);
+        Engine.Run(2);
+        Assert.False(first.activeSelf);
+        Assert.True(first.transform.localPosition.x < 3100);
+    }
+
+    [Fact]
     public void BackQuitsFromTheMenuOnlyAndLogsTheLifetimeScore()
     {
         Game game = Player.Start();

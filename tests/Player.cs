@@ -66,11 +66,8 @@ public static class Player
         for (int i = 0; i < kills; i++)
             KillNext(game);
         string screen = game.Run("wait 8");
-        for (int i = 0; i < 20 && !screen.Contains(" Play "); i++)
-        {
-            KillNext(game);
-            screen = game.Run("wait 8");
-        }
+        for (int i = 0; i < 40 && !screen.Contains(" Play "); i++)
+            screen = screen.Contains("map: BonusMap") ? KillNext(game) : game.Run("wait 8");
         return screen;
     }
 
