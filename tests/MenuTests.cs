@@ -1,4 +1,4 @@
-// The menu's jobs (issue 3), played through the example's scene and commands.
+// The menu's jobs, played through the example's scene and commands.
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -159,6 +159,16 @@ public class MenuTests
         Engine.Run(2);
         Assert.False(first.activeSelf);
         Assert.True(first.transform.localPosition.x < 3100);
+    }
+
+    [Fact]
+    public void EachPromoBoxCloses()
+    {
+        Game game = Player.Start();
+        string screen = game.Run("click PromoClose");
+        Assert.DoesNotContain("PromoText", screen);
+        Assert.Contains("Promo2Text", screen);
+        Assert.DoesNotContain("Promo2Text", game.Run("click Promo2Close"));
     }
 
     [Fact]

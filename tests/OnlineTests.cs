@@ -1,4 +1,4 @@
-// Online scores and the promotion banner (issue 5), with the score server stand-in reached through
+// Online scores and the promotion banner, with the score server stand-in reached through
 // http_proxy.
 using System.Linq;
 using UnityEngine;

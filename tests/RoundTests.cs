@@ -1,4 +1,4 @@
-// The hero and the round (issue 4): PlayerController, SpawnController and Game2PlayerController.
+// The hero and the round: PlayerController, SpawnController and Game2PlayerController.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The tutorial (issue 6): its steps walk in one at a time and die to the swipe their hint asks for.
+// The tutorial: its steps walk in one at a time and die to the swipe their hint asks for.
 using UnityEngine;
 using Xunit;
 

@@ -1,9 +1,9 @@
-// The first commit's parts that nothing joined (issue 7): encrypted prefs, promo boxes, score unlocks.
+// What is saved: coins and the high score in encrypted prefs, and heroes unlocked by a score.
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class JoinTests
+public class SaveTests
 {
     [Fact]
     public void PrefsHoldNoPlainCoinsOrHighScoreAndASecondStartShowsThem()
@@ -20,16 +20,6 @@ public class JoinTests
         string screen = Player.Start(keepSave: true).Run("show");
         Assert.Contains("Coins: 30", screen);
         Assert.Contains("HighScore: 1", screen);
-    }
-
-    [Fact]
-    public void EachPromoBoxCloses()
-    {
-        Game game = Player.Start();
-        string screen = game.Run("click PromoClose");
-        Assert.DoesNotContain("PromoText", screen);
-        Assert.Contains("Promo2Text", screen);
-        Assert.DoesNotContain("Promo2Text", game.Run("click Promo2Close"));
     }
 
     [Fact]
