@@ -77,13 +77,11 @@ public class FreeGift : MonoBehaviour
         }
         else
         {
-            int x = 1;
-
             // Range(0, 3) returns 0 to 2, so the countdown banner shows on about one check in
             // three.
             int r = Random.Range(0, 3);
 
-            if (r == x)
+            if (r == 1)
             {
                 freeGifts.SetActive(true);
 

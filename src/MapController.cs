@@ -33,6 +33,6 @@ public class MapController : MonoBehaviour
         // The spawner is told before the new map is activated.
         sc.SetBonusMap(b);
 
-        GameObject g = CFX_SpawnSystem.GetNextObject(maps[r], true);
+        CFX_SpawnSystem.GetNextObject(maps[r], true);
     }
 }

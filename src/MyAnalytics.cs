@@ -14,18 +14,16 @@ public class MyAnalytics : MonoBehaviour {
 
     public void LogClick(string click)
     {
-        string nameMethod = "Click";
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
         dictionary.Add("Button", click);
-        Analytics.CustomEvent(nameMethod, dictionary);
+        Analytics.CustomEvent("Click", dictionary);
     }
 
     public void LogDuration(float duration)
     {
-        string nameMethod = "Duration";
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
         dictionary.Add("gameDuration", duration);
-        Analytics.CustomEvent(nameMethod, dictionary);
+        Analytics.CustomEvent("Duration", dictionary);
     }
 
     /// <summary>
@@ -33,9 +31,8 @@ public class MyAnalytics : MonoBehaviour {
     /// </summary>
     public void LogLifeScore(string score)
     {
-        string nameMethod = "LifeScore";
         Dictionary<string, object> dictionary = new Dictionary<string, object>();
         dictionary.Add("lifeScore", score);
-        Analytics.CustomEvent(nameMethod, dictionary);
+        Analytics.CustomEvent("LifeScore", dictionary);
     }
 }

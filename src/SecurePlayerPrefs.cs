@@ -35,8 +35,7 @@ public static class SecurePlayerPrefs
 
     public static bool HasKey(string key)
     {
-        bool value = PlayerPrefs.HasKey(key);
-        return value;
+        return PlayerPrefs.HasKey(key);
     }
 
 }
