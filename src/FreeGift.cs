@@ -99,13 +99,13 @@ public class FreeGift : MonoBehaviour
 
     public void CheckEarnCoins()
     {
-        int r = UnityEngine.Random.Range(0, 6);
+        int r = Random.Range(0, 6);
         int i = pc.GetDeathCount();
 
         // Offered on every fifth death, or on a 1 in 6 roll, and only when a video ad is ready.
         if ((i % 5) == 0 && i > 0 || r == 3)
         {
-            if ((CBAdManager.instance.VideoAdIsReady()))
+            if (CBAdManager.instance.VideoAdIsReady())
                 earnCoins.SetActive(true);
             else
                 earnCoins.SetActive(false);

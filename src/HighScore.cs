@@ -15,7 +15,7 @@ public class HighScore : MonoBehaviour {
 
 	// Use this for initialization
 	void OnEnable () {
-        nickname.GetComponent<InputField>().text = SecurePlayerPrefs.GetString("username", string.Empty, Items.KEY);
+        nickname.text = SecurePlayerPrefs.GetString("username", string.Empty, Items.KEY);
         print (SecurePlayerPrefs.GetString("username", string.Empty, Items.KEY));
 
         // Get rid of fake scores

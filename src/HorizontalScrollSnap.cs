@@ -62,14 +62,14 @@ public class HorizontalScrollSnap : MonoBehaviour {
             for (int i = 0; i < Screens; i++)
             {
                 // A single page sits at 0.
-                float horizontalPosition = Screens > 1 ? (float)i / (float)(Screens - 1) : 0;
+                float horizontalPosition = Screens > 1 ? (float)i / (Screens - 1) : 0;
                 m_ScrollRect.horizontalNormalizedPosition = horizontalPosition;
                 m_Positions.Add(Vector3.Lerp(min, max, horizontalPosition));
             }
         }
         // StartingScreen is counted from 1, so 1 maps to 0 (far left) and Screens maps to 1 (far
         // right).
-        m_ScrollRect.horizontalNormalizedPosition = Screens > 1 ? (float)(StartingScreen - 1) / (float)(Screens - 1) : 0;
+        m_ScrollRect.horizontalNormalizedPosition = Screens > 1 ? (float)(StartingScreen - 1) / (Screens - 1) : 0;
 
 
         UpdateButtonText();

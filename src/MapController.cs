@@ -25,7 +25,7 @@ public class MapController : MonoBehaviour
         DisableAllMaps();
 
         // The int overload excludes the upper bound, so r is 0 to maps.Length - 1.
-        int r = UnityEngine.Random.Range(0, maps.Length);
+        int r = Random.Range(0, maps.Length);
 
         // bonus map is last
         bool b = r == 9;
