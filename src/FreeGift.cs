@@ -48,7 +48,7 @@ public class FreeGift : MonoBehaviour
         {
             // With no saved gift, lastRedeem starts at the interval, i.e. as if the wait were just
             // over.
-            lastRedeem = -600;
+            lastRedeem = interval;
         }
     }
 
