@@ -103,7 +103,7 @@ public class HorizontalScrollSnap : MonoBehaviour {
                 buttonText.text = "Unlock - " + Items.instance.CoinCost(currentIndex) + " Coins";
                 buttonText.GetComponentInParent<Button>().interactable = true;
             }
-            else if (Items.instance.UpdateSelectedHero(currentIndex).unlockType == 3)
+            else if (Items.instance.GetHero(currentIndex).unlockType == 3)
             {
                 // Ad heroes (unlock type 3) stay pressable, so What() can ask for the video.
                 buttonText.text = "Unlock - Video";
@@ -159,7 +159,7 @@ public class HorizontalScrollSnap : MonoBehaviour {
 
     public void UpdateHeroName()
     {
-        Items.Heroes hero = Items.instance.UpdateSelectedHero(currentIndex);
+        Items.Heroes hero = Items.instance.GetHero(currentIndex);
         heroName.text = hero.name;
         // A requirement of zero or less leaves the number out of the unlock message.
         string requirement = hero.unlockRequirement > 0 ? hero.unlockRequirement.ToString() : string.Empty;

@@ -58,7 +58,7 @@ public class Items : MonoBehaviour {
 		}
 	}
 
-	public Heroes UpdateSelectedHero(int heroIndex)
+	public Heroes GetHero(int heroIndex)
 	{
 		return heroes[heroIndex];
 	}
