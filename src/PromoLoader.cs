@@ -39,22 +39,22 @@ public class PromoLoader : MonoBehaviour {
 
 	IEnumerator LoadPromo()
     {
-        WWW hs_get = new WWW(promourl);
-        yield return hs_get;
+        WWW promo_get = new WWW(promourl);
+        yield return promo_get;
 
-        if (hs_get.error != null)
+        if (promo_get.error != null)
         {
         }
         else
         {
             // Expects comma-separated id, link and image address; a reply with fewer than three
             // fields shows nothing.
-            string[] rows = hs_get.text.Split(new char[] { ',' });
-            if (rows.Length >= 3)
+            string[] fields = promo_get.text.Split(new char[] { ',' });
+            if (fields.Length >= 3)
             {
-                id = rows[0];
-                rateurl = rows[1];
-                imgurl = rows[2];
+                id = fields[0];
+                rateurl = fields[1];
+                imgurl = fields[2];
 
                 if (PlayerPrefs.GetInt(id, 0) != 1)
                 {
